@@ -858,6 +858,36 @@ namespace RotameterTools
         }
 
         /// <summary>
+        /// Калибровка тока 4 мА
+        /// </summary>
+        public void HART_Calibration_4mA(float val)
+        {
+            // Same shape as HART_Set_FixedCurrent; Calibration_4mA_DoWork shows the current the
+            // device answers in the setting form's fixed-current field.
+            if (!hart.IsOpen)
+            {
+                ViewModel.WriteTerminal(main.richTextBox_Terminal, string.Format("Калибровка тока 4 мА: {0:F2} мА. Нет подключения!", val), false);
+            }
+            else
+            {
+                ViewModel.WriteTerminal_string(main.richTextBox_Terminal, string.Format("Калибровка тока 4 мА: {0:F2} мА", val));
+                main.label_Status.Text = "Калибровка тока 4 мА";
+                device_background_worker.Dispose();
+                device_background_worker = new BackgroundWorker();
+                device_background_worker.WorkerSupportsCancellation = true;
+                device_background_worker.WorkerReportsProgress = true;
+                device_background_worker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(DeviceBGWorker_InternalProg_Completed);
+                device_background_worker.ProgressChanged += new ProgressChangedEventHandler(DeviceBGWorker_ProgressChanged);
+                device_background_worker.DoWork += new DoWorkEventHandler(Calibration_4mA_DoWork);
+                main.progressBar1.Value = 0;
+                main.progressBar1.Maximum = 3;
+                main.progressBar1.Visible = true;
+                main.button_StopProcess.Visible = true;
+                device_background_worker.RunWorkerAsync(val);
+            }
+        }
+
+        /// <summary>
         /// Функция оповещения о принятом слове
         /// </summary>
         protected virtual void onDetectReceive(Device_EventArgs e)
