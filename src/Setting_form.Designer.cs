@@ -339,10 +339,10 @@ namespace RotameterTools
         private System.Windows.Forms.Label label_mA;
         private System.Windows.Forms.Button button_FixedCurrent;
         private System.Windows.Forms.Button button_Calibration4mA;
-        private System.Windows.Forms.NumericUpDown numericUpDown_Dot;
+        public System.Windows.Forms.NumericUpDown numericUpDown_Dot;
         private System.Windows.Forms.Button button_CalibrationDot;
         public System.Windows.Forms.Label label_Dot;
-        private System.Windows.Forms.NumericUpDown numericUpDown_Program;
+        public System.Windows.Forms.NumericUpDown numericUpDown_Program;
         private System.Windows.Forms.Button button_Program;
         private System.Windows.Forms.Label label_DefaultUnitName;
         public System.Windows.Forms.ComboBox comboBox_DefaultUnit;

@@ -34,10 +34,11 @@ namespace RotameterTools
 
         private static void Append(RichTextBox terminal, string text, Color color)
         {
-            terminal.SelectionStart = terminal.TextLength;
-            terminal.SelectionLength = 0;
+            int start = terminal.TextLength;
+            terminal.AppendText(text);
+            terminal.Select(start, terminal.TextLength - start);
             terminal.SelectionColor = color;
-            terminal.SelectedText = text;
+            terminal.Select(terminal.TextLength, 0);
             terminal.ScrollToCaret();
         }
     }

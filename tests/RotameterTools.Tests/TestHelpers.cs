@@ -41,6 +41,12 @@ namespace RotameterTools.Tests
             }
         }
 
+        /// <summary>The device stops answering; the pair stays.</summary>
+        public void StopDevice()
+        {
+            processes[1].Kill();
+        }
+
         private void Start(string file, string args)
         {
             processes.Add(Process.Start(new ProcessStartInfo(file, args) { UseShellExecute = false }));
@@ -48,7 +54,7 @@ namespace RotameterTools.Tests
 
         public void Dispose()
         {
-            foreach (Process p in processes) p.Kill();
+            foreach (Process p in processes) if (!p.HasExited) p.Kill();
         }
     }
 
@@ -90,6 +96,13 @@ namespace RotameterTools.Tests
             if (frame.Count == 0) return 1;
             int header = frame[0] == 0x82 ? 8 : 4;
             return frame.Count < header ? header : header + frame[header - 1] + 1;
+        }
+
+        /// <summary>Command and byte count of a request frame.</summary>
+        public static int[] CmdAndCount(byte[] frame)
+        {
+            int header = frame[0] == 0x82 ? 8 : 4;
+            return new int[] { frame[header - 2], frame[header - 1] };
         }
 
         public void Reply(byte cmd, byte status1, byte[] data, bool badChecksum = false)
@@ -183,6 +196,12 @@ namespace RotameterTools.Tests
         public static void Click(Control control)
         {
             typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { EventArgs.Empty });
+        }
+
+        /// <summary>Clicks a control of a form by its name.</summary>
+        public static void Click(Form form, string name)
+        {
+            ((Button)form.Controls[name]).PerformClick();
         }
 
         /// <summary>Connects through the connect form and waits for identification.</summary>
