@@ -21,10 +21,6 @@ namespace RotameterTools
         public HART_Settings HartSettings = new HART_Settings();
         public int BaudeRate = 1200;
         /// <summary>
-        /// Время ожидания ответа, мс
-        /// </summary>
-        public int Timeout = 1000;
-        /// <summary>
         /// Последний обмен получил ответ целиком
         /// </summary>
         public bool isDone;
@@ -39,6 +35,10 @@ namespace RotameterTools
 
         private SerialPort port;
         private const int Preambles = 5;
+        /// <summary>
+        /// Время ожидания ответа, мс
+        /// </summary>
+        private const int Timeout = 1000;
         /// <summary>
         /// Длинный адрес прибора из ответа на команду 0
         /// </summary>
