@@ -10,7 +10,7 @@ namespace RotameterTools.Tests
 {
     public class RuleTests
     {
-        /// <summary>Answers every request with an empty reply and returns command and byte count of each.</summary>
+        /// <summary>Answers every request with an empty reply and returns command, byte count and data of each.</summary>
         private static Task<List<int[]>> Answer(Peer peer, byte status1 = 0)
         {
             return Task.Run(() =>
