@@ -2158,26 +2158,26 @@ namespace RotameterTools
             float result = 0;
             // When the default_unit register holds 1, the input is first multiplied by 1000, and
             // then the factor for the target unit is applied. Example: 0.5 with default_unit 1
-            // becomes 500, and for m3_h the result is 500 / 1000 = 0.5; for l_min, 0.5 with
-            // default_unit 0 gives 30. An index that matches no listed _HartUnits value gives 0.
+            // becomes 500, and for m3_h the result is 500 / 1000 = 0.5; for l_min, 600 with
+            // default_unit 0 gives 10. An index that matches no listed _HartUnits value gives 0.
             int default_unit = GetParameterVar_int(_Rot_Var.default_unit);
             if (default_unit == 1) flow_default *= 1000;
             switch ((_HartUnits)index)
             {
                 case _HartUnits.l_s:
-                    result = (float)(flow_default * 3600);
+                    result = (float)(flow_default / 3600);
                     break;
                 case _HartUnits.l_min:
-                    result = (float)(flow_default * 60);
+                    result = (float)(flow_default / 60);
                     break;
                 case _HartUnits.l_h:
                     result = (float)(flow_default * 1);
                     break;
                 case _HartUnits.m3_s:
-                    result = (float)(flow_default * 3.6f);
+                    result = (float)(flow_default / 3600000);
                     break;
                 case _HartUnits.m3_min:
-                    result = (float)(flow_default * 0.06f);
+                    result = (float)(flow_default / 60000);
                     break;
                 case _HartUnits.m3_h:
                     result = (float)(flow_default / 1000);

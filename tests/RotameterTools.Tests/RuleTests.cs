@@ -155,6 +155,7 @@ namespace RotameterTools.Tests
 
             Assert.Equal(600f, d.GetFlow(600f, (int)_HartUnits.l_h));
             Assert.Equal(0.6f, d.GetFlow(600f, (int)_HartUnits.m3_h));
+            Assert.Equal(10f, d.GetFlow(600f, (int)_HartUnits.l_min));
             Assert.Equal(0f, d.GetFlow(600f, 99));
             d.GetParameterVar(_Rot_Var.default_unit).Data = 1;
             Assert.Equal(600f, d.GetFlow(0.6f, (int)_HartUnits.l_h));
