@@ -625,7 +625,7 @@ namespace RotameterTools
         /// </summary>
         public void ReadSensorValue()
         {
-            if (main.setting_form.timer_RequestSensor.Enabled) main.device_form.timer_Reading.Stop();
+            if (main.setting_form.timer_RequestSensor.Enabled) main.setting_form.timer_RequestSensor.Stop();
 
             device_background_worker = new BackgroundWorker();
             device_background_worker.WorkerSupportsCancellation = true;
@@ -1764,7 +1764,10 @@ namespace RotameterTools
                     }
                 }
                 // Sends whatever entries remain after the last full batch of nine.
-                _VARIABLE[] result_vars1 = main.cmd_hart.Command_151_WRITE_INT_REGISTER(send_data.ToArray(), true);
+                if (send_data.Count > 0)
+                {
+                    _VARIABLE[] result_vars1 = main.cmd_hart.Command_151_WRITE_INT_REGISTER(send_data.ToArray(), true);
+                }
              }
 
             if (float_vars.Length > 0)
@@ -1805,7 +1808,10 @@ namespace RotameterTools
                         send_data.Clear();
                     }
                 }
-                _VARIABLE[] result_vars1 = main.cmd_hart.Command_152_WRITE_FLOAT_REGISTER(send_data.ToArray(), true);
+                if (send_data.Count > 0)
+                {
+                    _VARIABLE[] result_vars1 = main.cmd_hart.Command_152_WRITE_FLOAT_REGISTER(send_data.ToArray(), true);
+                }
             }
         }
 

@@ -44,7 +44,14 @@ namespace RotameterTools.Tests
         {
             Connected((main, form) =>
             {
+                main.device_form.Show();
+                main.device_form.checkBox_ReadingDevice.Checked = true;
                 form.checkBox_RequestSensor.Checked = true;
+                // A sensor poll pauses the sensor timer, not the device form's polling
+                main.deviceData.ReadSensorValue();
+                Assert.False(form.timer_RequestSensor.Enabled);
+                Assert.True(main.device_form.timer_Reading.Enabled);
+                main.device_form.checkBox_ReadingDevice.Checked = false;
                 Ui.WaitFor(() => form.label_Sensor.Text == 2048.5f.ToString("F3"));
                 Ui.WaitFor(() => form.timer_RequestSensor.Enabled);
                 form.checkBox_RequestSensor.Checked = false;
