@@ -1220,7 +1220,7 @@ namespace RotameterTools
                 }
                 else
                 {
-                    if (Convert.ToInt32(vars[0].Data) != 8)
+                    if (Convert.ToInt32(vars[0].Data) != TypeDevice)
                     {
                         worker.ReportProgress(10);
                         return;
@@ -2014,12 +2014,12 @@ namespace RotameterTools
             {
                 switch (Get_DevVar_unitCode(0))
                 {
-                    case 17: result = 1; break;
-                    case 19: result = 5; break;
-                    case 24: result = 0; break;
-                    case 28: result = 3; break;
-                    case 131: result = 4; break;
-                    case 138: result = 2; break;
+                    case (byte)_HartUnits.l_min: result = 1; break;
+                    case (byte)_HartUnits.m3_h: result = 5; break;
+                    case (byte)_HartUnits.l_s: result = 0; break;
+                    case (byte)_HartUnits.m3_s: result = 3; break;
+                    case (byte)_HartUnits.m3_min: result = 4; break;
+                    case (byte)_HartUnits.l_h: result = 2; break;
                 }
             }
 
@@ -2036,12 +2036,12 @@ namespace RotameterTools
             byte result = 0;
             switch (indx)
             {
-                case 1: result = 17; break;
-                case 5: result = 19; break;
-                case 0: result = 24; break;
-                case 3: result = 28; break;
-                case 4: result = 131; break;
-                case 2: result = 138; break;
+                case 1: result = (byte)_HartUnits.l_min; break;
+                case 5: result = (byte)_HartUnits.m3_h; break;
+                case 0: result = (byte)_HartUnits.l_s; break;
+                case 3: result = (byte)_HartUnits.m3_s; break;
+                case 4: result = (byte)_HartUnits.m3_min; break;
+                case 2: result = (byte)_HartUnits.l_h; break;
             }
             return result;
         }
