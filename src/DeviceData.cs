@@ -1080,12 +1080,9 @@ namespace RotameterTools
             BackgroundWorker worker = sender as BackgroundWorker;
 
             // Result is set to true whatever command 37 returns, which keeps the bool cast in
-            // DeviceBGWorker_Write_Completed valid. The argument is null because
-            // HART_Set_LowerRange starts the job without one.
+            // DeviceBGWorker_Write_Completed valid.
             worker.ReportProgress(1);
             Thread.Sleep(500);
-
-            byte[] data = ((byte[])e.Argument);
 
             main.cmd_hart.Command_37_Set_PV_Lower_Range();
 
@@ -1108,8 +1105,6 @@ namespace RotameterTools
             // true.
             worker.ReportProgress(1);
             Thread.Sleep(500);
-
-            byte[] data = ((byte[])e.Argument);
 
             main.cmd_hart.Command_36_Set_PV_Upper_Range();
 
@@ -1395,7 +1390,7 @@ namespace RotameterTools
             if ((main.deviceData.generic_device_params.DeviceType & 0x0FFF) == 2859)
             {
                 byte[] data = new byte[1] { 0xFF };
-                _VARIABLE[] vars = main.cmd_hart.Command_150_READ_INT_REGISTER(data, true);
+                main.cmd_hart.Command_150_READ_INT_REGISTER(data, true);
                 if (hart.isDone) cnt_IsDone++;
             }
 
@@ -1714,15 +1709,6 @@ namespace RotameterTools
         /// <param name="float_vars">Переменные с типом у которого 4 буквы</param>
         public void Write_DeviceVariable(_VARIABLE[] int_vars, _VARIABLE[] float_vars)
         {
-            List<_Rot_Var> indx_v = new List<_Rot_Var>();
-            indx_v.Sort();
-            List<_VARIABLE> wrt_v = new List<_VARIABLE>();
-            List<_VARIABLE> wrt_f = new List<_VARIABLE>();
-            for (int i = 0; i < indx_v.Count; i++)
-            {
-                _VARIABLE var = parameter_var[GetParameterVar_massIndex(indx_v[i])];
-            }
-
             // Each integer entry goes out as its index followed by its value, high byte first,
             // nine entries per command 151. Float and uint32 entries use four bytes, high byte
             // first, five per command 152. Types other than the listed ones are encoded as uint16
@@ -1758,7 +1744,7 @@ namespace RotameterTools
                     cnt++;
                     if (cnt > 8)
                     {
-                        _VARIABLE[] result_vars = main.cmd_hart.Command_151_WRITE_INT_REGISTER(send_data.ToArray(), true);
+                        main.cmd_hart.Command_151_WRITE_INT_REGISTER(send_data.ToArray(), true);
                         cnt = 0;
                         send_data.Clear();
                     }
@@ -1766,7 +1752,7 @@ namespace RotameterTools
                 // Sends whatever entries remain after the last full batch of nine.
                 if (send_data.Count > 0)
                 {
-                    _VARIABLE[] result_vars1 = main.cmd_hart.Command_151_WRITE_INT_REGISTER(send_data.ToArray(), true);
+                    main.cmd_hart.Command_151_WRITE_INT_REGISTER(send_data.ToArray(), true);
                 }
              }
 
@@ -1803,14 +1789,14 @@ namespace RotameterTools
                     cnt++;
                     if (cnt > 4)
                     {
-                        _VARIABLE[] result_vars = main.cmd_hart.Command_152_WRITE_FLOAT_REGISTER(send_data.ToArray(), true);
+                        main.cmd_hart.Command_152_WRITE_FLOAT_REGISTER(send_data.ToArray(), true);
                         cnt = 0;
                         send_data.Clear();
                     }
                 }
                 if (send_data.Count > 0)
                 {
-                    _VARIABLE[] result_vars1 = main.cmd_hart.Command_152_WRITE_FLOAT_REGISTER(send_data.ToArray(), true);
+                    main.cmd_hart.Command_152_WRITE_FLOAT_REGISTER(send_data.ToArray(), true);
                 }
             }
         }
@@ -1828,7 +1814,7 @@ namespace RotameterTools
             send_date[3] = (byte)(generic_device_params.date.Year - 2000); //Y
             send_date[4] = (byte)generic_device_params.date.Hour; //h
             send_date[5] = (byte)generic_device_params.date.Minute; //m
-            send_date[6] = (byte)0; //s
+            send_date[6] = 0; //s
 
             main.cmd_hart.Command_162_Start_Internal_Programm(send_date);
         }
@@ -2171,28 +2157,28 @@ namespace RotameterTools
             switch ((_HartUnits)index)
             {
                 case _HartUnits.l_s:
-                    result = (float)(flow_default / 3600);
+                    result = flow_default / 3600;
                     break;
                 case _HartUnits.l_min:
-                    result = (float)(flow_default / 60);
+                    result = flow_default / 60;
                     break;
                 case _HartUnits.l_h:
-                    result = (float)(flow_default * 1);
+                    result = flow_default;
                     break;
                 case _HartUnits.m3_s:
-                    result = (float)(flow_default / 3600000);
+                    result = flow_default / 3600000;
                     break;
                 case _HartUnits.m3_min:
-                    result = (float)(flow_default / 60000);
+                    result = flow_default / 60000;
                     break;
                 case _HartUnits.m3_h:
-                    result = (float)(flow_default / 1000);
+                    result = flow_default / 1000;
                     break;
                 case _HartUnits.l:
-                    result = (float)(flow_default * 1000);
+                    result = flow_default * 1000;
                     break;
                 case _HartUnits.m3:
-                    result = (float)(flow_default * 1);
+                    result = flow_default;
                     break;
             }
             return result;
@@ -2208,10 +2194,10 @@ namespace RotameterTools
             switch (index)
             {
                 case 0:
-                    result = (float)(volume_default * 1000);
+                    result = volume_default * 1000;
                     break;
                 case 1:
-                    result = (float)(volume_default * 1);
+                    result = volume_default;
                     break;
 
             }
