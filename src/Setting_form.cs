@@ -57,9 +57,7 @@ namespace RotameterTools
 
         private void timer_RequestSensor_Tick(object sender, EventArgs e)
         {
-            // Перезапускается по завершении опроса
             main.deviceData.ReadSensorValue();
-            timer_RequestSensor.Stop();
         }
 
         private void button_LowerRange_Click(object sender, EventArgs e)
