@@ -274,7 +274,7 @@ namespace RotameterTools
             // When the worker was started from the UI thread, this handler runs back on it, which
             // is why it can touch controls directly. The shared progress UI is reset first,
             // whatever the outcome.
-            device_background_worker.CancelAsync();
+            ((BackgroundWorker)sender).CancelAsync();
             main.progressBar1.Value = 0;
             main.progressBar1.Visible = false;
             main.button_StopProcess.Visible = false;
@@ -332,7 +332,7 @@ namespace RotameterTools
             // Same pattern as the read handler, but for the setting form's sensor poll.
             // timer_RequestSensor is restarted while its checkbox is ticked, and UpdateSensorValue
             // is called whether or not the read succeeded.
-            device_background_worker.CancelAsync();
+            ((BackgroundWorker)sender).CancelAsync();
             main.progressBar1.Value = 0;
             main.progressBar1.Visible = false;
             main.button_StopProcess.Visible = false;
@@ -379,7 +379,7 @@ namespace RotameterTools
         {
             // Shared by WriteData and the two range setters. Unlike the read handlers it casts
             // Result straight to bool, so every DoWork routine feeding it must set a Result.
-            device_background_worker.CancelAsync();
+            ((BackgroundWorker)sender).CancelAsync();
             main.progressBar1.Value = 0;
             main.progressBar1.Visible = false;
             main.button_StopProcess.Visible = false;
@@ -418,7 +418,7 @@ namespace RotameterTools
             // Finishes RunInternalProgram and HART_Set_FixedCurrent jobs. Their terminal line
             // naming the program or the current was written when the job started, so
             // WriteTerminal_status is passed only the outcome.
-            device_background_worker.CancelAsync();
+            ((BackgroundWorker)sender).CancelAsync();
             main.progressBar1.Value = 0;
             main.progressBar1.Visible = false;
             main.button_StopProcess.Visible = false;
@@ -456,7 +456,7 @@ namespace RotameterTools
             // the link as connected. False (cancelled mid-read) and null (device rejected by
             // Workflow_Read_Generic_Data_Device) both close the port and switch the connect form's
             // indicator off.
-            device_background_worker.CancelAsync();
+            ((BackgroundWorker)sender).CancelAsync();
             main.progressBar1.Value = 0;
             main.progressBar1.Visible = false;
             main.button_StopProcess.Visible = false;

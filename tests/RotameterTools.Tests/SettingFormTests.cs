@@ -1,4 +1,7 @@
 using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Linq;
 using RotameterTools;
 using Xunit;
 
@@ -51,11 +54,19 @@ namespace RotameterTools.Tests
                 main.deviceData.ReadSensorValue();
                 Assert.False(form.timer_RequestSensor.Enabled);
                 Assert.True(main.device_form.timer_Reading.Enabled);
+                // Both polls run side by side: the end of one job cancels no other
+                HashSet<BackgroundWorker> jobs = new HashSet<BackgroundWorker>();
+                Func<bool, bool> seen = done => { jobs.Add(main.deviceData.device_background_worker); return done; };
+                for (int i = 0; i < 3; i++)
+                {
+                    form.label_Sensor.Text = "";
+                    Ui.WaitFor(() => seen(form.label_Sensor.Text == 2048.5f.ToString("F3")));
+                }
+                Ui.WaitFor(() => seen(main.richTextBox_Terminal.Text.Split(new[] { "Чтение данных ...OK" }, StringSplitOptions.None).Length > 3));
                 main.device_form.checkBox_ReadingDevice.Checked = false;
-                Ui.WaitFor(() => form.label_Sensor.Text == 2048.5f.ToString("F3"));
-                Ui.WaitFor(() => form.timer_RequestSensor.Enabled);
                 form.checkBox_RequestSensor.Checked = false;
-                Ui.WaitJob(main);
+                Ui.WaitFor(() => seen(!jobs.Any(job => job.IsBusy)));
+                Assert.DoesNotContain("Нет соединения!", main.richTextBox_Terminal.Text);
             });
         }
 
